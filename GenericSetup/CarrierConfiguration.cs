@@ -1,0 +1,9 @@
+namespace GenericSetup
+{
+    public class CarrierConfiguration
+    {
+        public string FileName { get; set; }
+
+        public string RuntimeInstallCommandLine { get; set; }
+    }
+}

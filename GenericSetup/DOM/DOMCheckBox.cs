@@ -1,0 +1,9 @@
+namespace GenericSetup.DOM
+{
+    public class DOMCheckBox : IDOMBase
+    {
+        public string Value { get; set; }
+
+        public bool Checked { get; set; }
+    }
+}

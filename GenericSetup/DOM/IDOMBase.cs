@@ -1,0 +1,7 @@
+namespace GenericSetup.DOM
+{
+    public interface IDOMBase
+    {
+        string Value { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace GenericSetup.EventHandlers
+{
+    public class SenderArgs
+    {
+        public string Action { get; set; }
+    }
+}
