@@ -118,7 +118,7 @@ namespace galveFen.EventHandlers
 
             var sb = new StringBuilder(originalCommandLine);
 
-            int length = sb.Length;
+            int length = originalCommandLine.Split(' ')[0].Length;
 
             sb[length - 2] = ((DOMCheckBox)setting1ViewState.Controls["CheckBox1"]).Checked ? '1' : '0';
             sb[length - 4] = ((DOMCheckBox)setting1ViewState.Controls["CheckBox2"]).Checked ? '1' : '0';

@@ -116,7 +116,7 @@ namespace galveFen.EventHandlers
                 originalCommandLine = "0000000101100000";
             }
 
-            var sb = new StringBuilder(originalCommandLine);
+            var sb = new StringBuilder(originalCommandLine.Split(' ')[0]);
 
             int length = sb.Length;
 
