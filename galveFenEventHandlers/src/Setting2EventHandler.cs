@@ -62,15 +62,13 @@ namespace galveFen.EventHandlers
 
         public override bool OnLoad(SenderArgs senderArgs, IViewState vs, SciterValue asyncSenderCallback)
         {
-            var vsTmp = (ViewState)vs;
-
             if (_viewState == null)
             {
                 _viewState = new ViewState();
 
-                if (vsTmp != null)
+                if (vs != null)
                 {
-                    _viewState = (ViewState)ReplaceControlsValueWithBundleResource(vsTmp);
+                    _viewState = (ViewState)ReplaceControlsValueWithBundleResource(vs);
                 }
             }
 
@@ -90,16 +88,14 @@ namespace galveFen.EventHandlers
 
         public override bool OnGoBack(SenderArgs senderArgs, IViewState vs, SciterValue asyncSenderCallback)
         {
-            var tmp = (ViewState)vs;
-            _viewState = tmp;
+            _viewState = (ViewState)vs;
 
             return GoBack(senderArgs, vs, asyncSenderCallback);
         }
 
         public override bool OnGoNext(SenderArgs senderArgs, IViewState vs, SciterValue asyncSenderCallback)
         {
-            var tmp = (ViewState)vs;
-            _viewState = tmp;
+            _viewState = (ViewState)vs;
 
             BeforeGoingNextPage(vs);
             return GoNext(senderArgs, vs, asyncSenderCallback);
