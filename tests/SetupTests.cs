@@ -6,11 +6,11 @@ namespace UT008.Tests
 {
     public class SetupTests
     {
-        private const string T = "\"$type\":\"GenericSetup.DOM.DOMCheckBox, GenericSetup\"";
+        private const string CheckBoxType = "\"$type\":\"GenericSetup.DOM.DOMCheckBox, GenericSetup\"";
 
-        private static readonly string Setting1 = "{\"Controls\":{\"CheckBox1\":{" + T + ",\"Checked\":true},\"CheckBox2\":{" + T + ",\"Checked\":false},\"CheckBox3\":{" + T + ",\"Checked\":true}}}";
+        private static readonly string Setting1 = "{\"Controls\":{\"CheckBox1\":{" + CheckBoxType + ",\"Checked\":true},\"CheckBox2\":{" + CheckBoxType + ",\"Checked\":false},\"CheckBox3\":{" + CheckBoxType + ",\"Checked\":true}}}";
 
-        private static readonly string Setting2 = "{\"Controls\":{\"CheckBox1\":{" + T + ",\"Checked\":true},\"CheckBox2\":{" + T + ",\"Checked\":true},\"CheckBox3\":{" + T + ",\"Checked\":true},\"CheckBox4\":{" + T + ",\"Checked\":false},\"CheckBox5\":{" + T + ",\"Checked\":true}}}";
+        private static readonly string Setting2 = "{\"Controls\":{\"CheckBox1\":{" + CheckBoxType + ",\"Checked\":true},\"CheckBox2\":{" + CheckBoxType + ",\"Checked\":true},\"CheckBox3\":{" + CheckBoxType + ",\"Checked\":true},\"CheckBox4\":{" + CheckBoxType + ",\"Checked\":false},\"CheckBox5\":{" + CheckBoxType + ",\"Checked\":true}}}";
 
         private static string[] RunSetup(StringReader input)
         {
@@ -25,7 +25,7 @@ namespace UT008.Tests
         public void LoadAnswersTheLabelsAndKeepsTheViewState()
         {
             var answer = "{\"Succeed\":true,\"ViewState\":{\"Controls\":{\"CheckBox1\":{\"Value\":\"Setting 1, option 1\",\"Checked\":true},\"CheckBox2\":{\"Value\":\"not a key\",\"Checked\":false}}}}";
-            var lines = RunSetup(new StringReader("LOAD {\"Controls\":{\"CheckBox1\":{" + T + ",\"Value\":\"SETTING1_CHECKBOX1\",\"Checked\":true},\"CheckBox2\":{" + T + ",\"Value\":\"not a key\",\"Checked\":false}}}\nLOAD\n"));
+            var lines = RunSetup(new StringReader("LOAD {\"Controls\":{\"CheckBox1\":{" + CheckBoxType + ",\"Value\":\"SETTING1_CHECKBOX1\",\"Checked\":true},\"CheckBox2\":{" + CheckBoxType + ",\"Value\":\"not a key\",\"Checked\":false}}}\nLOAD\n"));
 
             Assert.Equal(new[] { "page Setting1EventHandler", answer, answer }, lines);
         }
